@@ -1,0 +1,12 @@
+internal enum CarDriveType
+{
+    FrontWheelDrive,
+    RearWheelDrive,
+    FourWheelDrive
+}
+
+internal enum SpeedType
+{
+    MPH,
+    KPH
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LevelScript : MonoBehaviour
+{
+	void Start()
+	{
+		
+	}
+}

@@ -1,0 +1,20 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public partial class bord : MonoBehaviour
+{
+	 public bord () {}
+	public virtual void Start ()
+	{
+		cam = ((Camera)(Camera)GameObject.FindGameObjectWithTag("MainCamera").GetComponent("Camera")); 
+		if(type == 1)
+			this.transform.position = cam.ScreenToWorldPoint(new Vector3(0, 0, 8));
+		else if(type == 2)
+			this.transform.position = cam.ScreenToWorldPoint(new Vector3(Screen.width, 0, 8));
+	}
+	
+	public virtual void Main ()
+	{
+	}
+}
