@@ -21,18 +21,20 @@ public class Loading : MonoBehaviour
 		if (asyncOp != null)
 		{
 			loadingBar.fillAmount = Mathf.Clamp01(asyncOp.progress * 10f / 9f);
+			if (waitTapIfEnd && asyncOp.progress >= 0.9f)
+				button.SetActive(true);
 		}
 	}
 
 	IEnumerator LoadGame ()
 	{
 		asyncOp = Application.LoadLevelAsync("Level" + LevelsManager.CurrentLevel.ToString("D2"));
-		asyncOp.allowSceneActivation = true;
+		asyncOp.allowSceneActivation = !waitTapIfEnd;
 		yield return asyncOp;
 	}
 
 	public void TapToContinue()
 	{
-		
+		asyncOp.allowSceneActivation = true;
 	}
 }

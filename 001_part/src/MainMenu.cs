@@ -26,6 +26,10 @@ public class MainMenu : MonoBehaviour
 
         soundButtonOn.SetActive(Sounds.SoundEnabled);
         soundButtonOff.SetActive(!Sounds.SoundEnabled);
+
+        musicButtonOn.SetActive(Sounds.MusicEnabled);
+        musicButtonOff.SetActive(!Sounds.MusicEnabled);
+        audioSource.mute = !Sounds.MusicEnabled;
     }
 
     void Update()
@@ -85,6 +89,7 @@ public class MainMenu : MonoBehaviour
         musicButtonOff.SetActive(true);
 
         Sounds.MusicEnabled = false;
+        audioSource.mute = true;
     }
     public void OnMusicOffButton()
     {
@@ -94,5 +99,6 @@ public class MainMenu : MonoBehaviour
         musicButtonOff.SetActive(false);
 
         Sounds.MusicEnabled = true;
+        audioSource.mute = false;
     }
 }
