@@ -141,7 +141,14 @@ public static class Program
 			return null;
 		}
 		var values = method.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType)).ToArray();
-		return () => method.Invoke(Active(type), values);
+		return () =>
+		{
+			var target = Active(type);
+			if (target == null)
+				Console.WriteLine("no active " + type.Name);
+			else
+				method.Invoke(target, values);
+		};
 	}
 
 	public static Component Active(Type type) => GameObject.all.Where(g => g.activeSelf)
