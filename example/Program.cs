@@ -117,7 +117,7 @@ public static class Program
 		switch (words.FirstOrDefault())
 		{
 			case null: return;
-			case "call": press = Call(words[1].Split('.'), words.Skip(2).ToArray()); break;
+			case "call": press = Call((words.ElementAtOrDefault(1) ?? "").Split('.'), words.Skip(2).ToArray()); break;
 			case "key": Input.keys.Add(Enum.Parse<KeyCode>(words[1])); break;
 			case "stick": press = () => Active<EasyJoystick>()?.JoystickTouch = new Vector2(float.Parse(words[1]), float.Parse(words[2])); break;
 			case "look": Input.axes["Mouse X"] = float.Parse(words[1]); Input.axes["Mouse Y"] = float.Parse(words[2]); break;
@@ -134,10 +134,10 @@ public static class Program
 	static Action Call(string[] name, string[] args)
 	{
 		var type = typeof(Game).Assembly.GetTypes().FirstOrDefault(t => t.Name == name[0]);
-		var method = type?.GetMethod(name[1]);
-		if (method == null)
+		var method = name.Length > 1 ? type?.GetMethod(name[1]) : null;
+		if (method == null || method.GetParameters().Length > args.Length)
 		{
-			Console.WriteLine("unknown: " + string.Join(".", name));
+			Console.WriteLine((method == null ? "unknown: " : "missing arguments: ") + string.Join(".", name));
 			return null;
 		}
 		var values = method.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType)).ToArray();

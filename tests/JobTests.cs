@@ -197,10 +197,10 @@ public class JobTests
 		Play("call Game.LoadMenu");
 		Assert.Equal(1, LevelsManager.CurrentLevel);
 		Start("Level01", "call Game.NextLevel");
-		Assert.Equal("SelectLevel", Application.loadedLevelName);
-		Start("Level00", "call Game.NextLevel");
 		Assert.Equal("Loading", Application.loadedLevelName);
-		Assert.Equal(1, LevelsManager.CurrentLevel);
+		Assert.Equal(2, LevelsManager.CurrentLevel);
+		Start("Level02", "call Game.NextLevel");
+		Assert.Equal("SelectLevel", Application.loadedLevelName);
 		Start("Level02", "call Game.Restart");
 		Assert.Equal("Loading", Application.loadedLevelName);
 		Assert.Equal(2, LevelsManager.CurrentLevel);

@@ -169,7 +169,7 @@ public class Game : MonoBehaviour
 	public void NextLevel()
 	{
 		UISounds.PlayClick();
-		if (LevelsManager.CurrentLevel < 1)
+		if (LevelsManager.CurrentLevel + 1 < LevelsManager.LEVEL_COUNT)
 		{
 			LevelsManager.CurrentLevel++;
 			Application.LoadLevel("Loading");
