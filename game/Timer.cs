@@ -17,9 +17,7 @@ public class Timer
 	public override string ToString()
 	{
 		int iSeconds = Mathf.FloorToInt(time);
-		string sTimeToString = (iSeconds / 60).ToString("D2") + " : " + (iSeconds % 60).ToString("D2");
-
-		return sTimeToString;
+		return (iSeconds / 60).ToString("D2") + " : " + (iSeconds % 60).ToString("D2");
 	}
 
 	public void Reset()

@@ -9,7 +9,7 @@ public partial class bord : MonoBehaviour
 	 public bord () {}
 	public virtual void Start ()
 	{
-		cam = ((Camera)(Camera)GameObject.FindGameObjectWithTag("MainCamera").GetComponent("Camera")); 
+		cam = (Camera)GameObject.FindGameObjectWithTag("MainCamera").GetComponent("Camera");
 		if(type == 1)
 			this.transform.position = cam.ScreenToWorldPoint(new Vector3(0, 0, 8));
 		else if(type == 2)
