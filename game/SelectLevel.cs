@@ -32,7 +32,7 @@ public class SelectLevel : MonoBehaviour
 
     private void ReadLevelParams()
     {
-        levelParams = new LevelParams[3];
+        levelParams = new LevelParams[LevelsManager.LEVEL_COUNT];
 
         for(int i = 0; i < levelParams.Length; i++)
         {
